@@ -32,6 +32,7 @@ public class Timer : SingletonBehaviour<Timer>
 		// Reset is called again at every game start, so stars and mode bonus time are restored per
 		// level.
 		GameManager.OnGameStart += Reset;
+		GameManager.OnGameEnd += OnGameEnd;
 		SingletonBehaviour<GUIController>.instance.timer = this;
 		Reset();
 	}
