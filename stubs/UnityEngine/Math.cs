@@ -92,6 +92,11 @@ namespace UnityEngine
 		{
 			return a + (b - a) * Mathf.Clamp(t, 0, 1);
 		}
+
+		public override string ToString()
+		{
+			return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
 	}
 
 	public struct Quaternion
@@ -141,6 +146,11 @@ namespace UnityEngine
 			Vector3 u = new Vector3(q.x, q.y, q.z);
 			Vector3 t = Vector3.Cross(u, v) * 2;
 			return v + t * q.w + Vector3.Cross(u, t);
+		}
+
+		public override string ToString()
+		{
+			return string.Format("({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w);
 		}
 	}
 
