@@ -39,6 +39,7 @@ public class GameFlowTests
 		Assert.Equal(2, s.timer.score);
 
 		s.game.EndGame(false);
+		Assert.False(s.timer.enabled);
 		PlayerLoop.Frame(100);
 		Assert.Equal(130.1f, s.timer.guiTime, 3);
 		Assert.Equal("02:10 SEC", s.timer.timerMesh.text);
@@ -103,6 +104,11 @@ public class GameFlowTests
 		s.game.EndGame(false);
 		Assert.False(s.steering.enabled);
 		Assert.False(motorHud.activeSelf);
+
+		// A reloaded level's start reaches none of the old level's listeners.
+		PlayerLoop.Clear();
+		Scenes.BuildLevel().game.StartGame();
+		Assert.False(s.steering.enabled);
 	}
 
 	[Fact]

@@ -122,11 +122,6 @@ namespace UnityEngine
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public void SetActive(bool value)
 		{
 			bool was = activeInHierarchy;
