@@ -8,7 +8,7 @@ public static class Program
 {
 	public static void Main()
 	{
-		Debug.Log("Level 1 loaded: " + Scenes.Launch());
+		Debug.Log("Level 1 loaded: " + Scenes.Launch() + ", ad controller kept: " + (AdsController.instance != null));
 		Scenes s = Scenes.BuildLevel();
 
 		Debug.Log("Main menu interstitial:");

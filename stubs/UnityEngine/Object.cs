@@ -57,16 +57,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			if(obj is GameObject)
-			{
-				((GameObject)obj).Kill();
-				return;
-			}
-			Component c = (Component)obj;
-			c.Deactivate();
-			c.gameObject.components.Remove(c);
-			c.destroyed = true;
-			c.Call("OnDestroy");
+			((GameObject)obj).Kill();
 		}
 
 		public static void DontDestroyOnLoad(Object target)
