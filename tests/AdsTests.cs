@@ -38,13 +38,18 @@ public class AdsTests : IDisposable
 		HttpClient.DefaultProxy = systemProxy;
 	}
 
+	void ProxyToServer()
+	{
+		server.Start();
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+	}
+
 	/// <summary>
 	/// Serves every request with this status and body, then launches.
 	/// </summary>
 	bool Launch(string status, string body)
 	{
-		server.Start();
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+		ProxyToServer();
 		new Thread(() =>
 		{
 			try
@@ -77,8 +82,7 @@ public class AdsTests : IDisposable
 	public void Launch_LoadsLevel1WithDefaults_WithoutServerOrOnHttpError()
 	{
 		// No server: the proxy's port is closed.
-		server.Start();
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+		ProxyToServer();
 		server.Stop();
 		Assert.True(Scenes.Launch());
 		Assert.Equal("admob", AdsController.main_menu.GetAd());
