@@ -445,7 +445,9 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			Time.frameCount++;
-			foreach(MonoBehaviour b in Live())
+			// Behaviours added during the frame wait for the next one, as their Start does.
+			List<MonoBehaviour> live = Live();
+			foreach(MonoBehaviour b in live)
 			{
 				if(!b.started && Runs(b))
 				{
@@ -453,7 +455,7 @@ namespace UnityEngine
 					b.Call("Start");
 				}
 			}
-			Run("Update");
+			Run(live, "Update");
 			foreach(Coroutine c in coroutines.ToArray())
 			{
 				if(c.owner == null || !c.owner.gameObject.activeInHierarchy || !c.Step())
@@ -461,7 +463,7 @@ namespace UnityEngine
 					coroutines.Remove(c);
 				}
 			}
-			Run("LateUpdate");
+			Run(live, "LateUpdate");
 		}
 
 		/// <summary>
@@ -473,9 +475,9 @@ namespace UnityEngine
 			coroutines.Clear();
 		}
 
-		static void Run(string method)
+		static void Run(List<MonoBehaviour> live, string method)
 		{
-			foreach(MonoBehaviour b in Live())
+			foreach(MonoBehaviour b in live)
 			{
 				if(b.started && Runs(b))
 				{
