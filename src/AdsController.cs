@@ -223,9 +223,9 @@ public class AdsController : MonoBehaviour {
 			elapsedTime += Time.deltaTime;
 			if (elapsedTime >= 10.0f) {
 				SetBackupAds();
-				break;
+				yield break;
 			}
-			yield return www;
+			yield return null;
 		}
 		
 		jsonString = www.text;
@@ -264,7 +264,7 @@ public class AdsController : MonoBehaviour {
 		decodeAd("chartboost", videos, videoPlacement);
 		decodeAd("heyzap", videos, videoPlacement);
 		
-		videoPlacement.use_showtimes = videos.GetField ("use_showtimes").b;
+		videoPlacement.use_showtimes = videos != null && videos.HasField ("use_showtimes") && videos.GetField ("use_showtimes").b;
 		
 		videoPlacement.SortAds ();
 		
@@ -303,8 +303,8 @@ public class AdsController : MonoBehaviour {
 		decodeAd("playhaven", inters, placement);
 		
 		// The cast truncates, so 2.7 in the JSON becomes 2.
-		placement.frequency = (int) inters.GetField("frequency").n;
-		placement.use_showtimes = inters.GetField ("use_showtimes").b;
+		placement.frequency = inters.HasField ("frequency") ? (int) inters.GetField("frequency").n : 0;
+		placement.use_showtimes = inters.HasField ("use_showtimes") && inters.GetField ("use_showtimes").b;
 		
 		placement.SortAds ();
 		
@@ -328,8 +328,8 @@ public class AdsController : MonoBehaviour {
 		
 		decodeAd("admob", banners, placement);
 		
-		placement.frequency = (int) banners.GetField("frequency").n;
-		placement.use_showtimes = banners.GetField ("use_showtimes").b;
+		placement.frequency = banners.HasField ("frequency") ? (int) banners.GetField("frequency").n : 0;
+		placement.use_showtimes = banners.HasField ("use_showtimes") && banners.GetField ("use_showtimes").b;
 		
 		placement.SortAds ();
 		
@@ -341,7 +341,7 @@ public class AdsController : MonoBehaviour {
 	/// is kept. Showtimes of -1 is stored unchanged.
 	/// </summary>
 	void decodeAd (string adname, JSONObject json, AdPlacement place) {
-		if(!json.GetField (adname).IsNull) {
+		if(json != null && json.HasField (adname) && !json.GetField (adname).IsNull) {
 			int showtimes = (int) json.GetField (adname).GetField("showtimes").n;
 			int priority = (int) json.GetField (adname).GetField ("priority").n;
 			

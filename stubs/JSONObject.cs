@@ -95,11 +95,11 @@ public class JSONObject
 	}
 
 	/// <summary>
-	/// The field's value, or a NULL object when it is absent.
+	/// The field's value, or null when it is absent.
 	/// </summary>
 	public JSONObject GetField(string name)
 	{
 		int i = keys.IndexOf(name);
-		return i < 0 ? new JSONObject() : list[i];
+		return i < 0 ? null : list[i];
 	}
 }

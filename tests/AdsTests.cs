@@ -94,6 +94,31 @@ public class AdsTests : IDisposable
 	}
 
 	[Fact]
+	public void Launch_GivesUpOnAStalledDownloadAfterTenSeconds()
+	{
+		// The server takes the request and never answers.
+		ProxyToServer();
+		PlayerLoop.Clear();
+		Application.loadedLevel = 0;
+		new GameObject("Ads").AddComponent<AdsController>();
+		for(int i = 0; i < 11; i++)
+		{
+			PlayerLoop.Frame(1);
+		}
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal("admob", AdsController.main_menu.GetAd());
+	}
+
+	[Fact]
+	public void Launch_TakesAConfigurationWithoutVideoOrFrequency()
+	{
+		Assert.True(Launch("200 OK", "{\"pause_menu\":{\"interstitials\":{\"heyzap\":{\"priority\":1,\"showtimes\":-1}}}}"));
+		Assert.Equal(0, AdsController.pause_menu.frequency);
+		Assert.Equal("heyzap", AdsController.pause_menu.GetAd());
+		Assert.False(AdsController.instance.ShowVideo());
+	}
+
+	[Fact]
 	public void Launch_FillsPlacementsFromConfiguration_OnceAndKeepsOneController()
 	{
 		Assert.True(Launch("200 OK", Config));
