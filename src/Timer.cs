@@ -44,6 +44,11 @@ public class Timer : SingletonBehaviour<Timer>
 	{
 		enabled = false;
 	}
+	void OnDestroy()
+	{
+		GameManager.OnGameStart -= Reset;
+		GameManager.OnGameEnd -= OnGameEnd;
+	}
 	void Update () 
 	{
 		if(SingletonBehaviour<GameManager>.instance.gameEnded)

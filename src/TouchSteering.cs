@@ -485,7 +485,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 			}
 			if(activeTouch == touch.fingerId && CanClick(touch.position))
 			{
-				steering = false;
+				steering = true;
 				// The joystick knob follows the finger only within 20 % of screen width and 30 %
 				// of height from the start point.
 				if(Mathf.Abs(touch.position.x - startPosition.x)/guiCamera.pixelWidth < 0.2f) 
@@ -600,6 +600,18 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 		}
 	}
 
+	void OnDestroy()
+	{
+		GameManager.OnGameStart -= Enable;
+		GameManager.OnGameStart -= Reset;
+		GameManager.OnResume -= Enable;
+		GameManager.OnGameEnd -= Disable;
+		GameManager.OnPause -= Disable;
+		GameManager.OnShowContinue -= Disable;
+		GameManager.OnResumeFromContinue -= Reset;
+		GameManager.OnResumeFromContinue -= Enable;
+	}
+
 	void UpdateClocks()
 	{
 		if(SingletonBehaviour<VehicleManager>.instance.vehicleType == VehicleManager.VehicleTypes.planes) 
@@ -652,8 +664,8 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 			// Maps throttle linearly to -1..1: with min 0 and max 10, throttle 5 gives 0 and
 			// throttle 10 gives 1.
 			motorValue = (pc.throtle - (pc.minThrotle + pc.maxThrotle)/2.0f)/((pc.minThrotle + pc.maxThrotle)/2.0f - pc.minThrotle);
-			// Dividing by the reciprocal scales by motorGearMaxPosition, also for negative values.
-			motorGear.localPosition = new Vector3(motorGear.localPosition.x, motorValue/(1.0f/motorGearMaxPosition), motorGear.localPosition.z);
+			// The inverse of the lever mapping in Update: max position above zero, min position below.
+			motorGear.localPosition = new Vector3(motorGear.localPosition.x, motorValue > 0 ? motorValue/(1.0f/motorGearMaxPosition) : -motorValue/(1.0f/motorGearMinPosition), motorGear.localPosition.z);
 			UpdateMotorValue();
 		}
 		else

@@ -105,6 +105,13 @@ public class GameFlowTests
 		Assert.False(s.steering.enabled);
 		Assert.False(motorHud.activeSelf);
 
+		// A destroyed timer or steering is no longer reached by a new game.
+		Object.Destroy(s.timer.gameObject);
+		Object.Destroy(s.steering.gameObject);
+		s.game.StartGame();
+		Assert.False(s.timer.enabled);
+		Assert.False(s.steering.enabled);
+
 		// A reloaded level's start reaches none of the old level's listeners.
 		PlayerLoop.Clear();
 		Scenes.BuildLevel().game.StartGame();

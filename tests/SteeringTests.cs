@@ -49,6 +49,11 @@ public class SteeringTests
 		s.plane.throtle = 5;
 		s.steering.SetMotorPositionToPlane();
 		Assert.Equal(0, lever.localPosition.y, 4);
+		// Below the middle the lever scales by its own limit.
+		s.steering.motorGearMinPosition = -0.2f;
+		s.plane.throtle = 2.5f;
+		s.steering.SetMotorPositionToPlane();
+		Assert.Equal(-0.1f, lever.localPosition.y, 4);
 	}
 
 	[Fact]
