@@ -64,17 +64,6 @@ public class GameManager : SingletonBehaviour<GameManager>
 		everythingSet = true;
 	}
 
-	void OnDestroy()
-	{
-		// A reloaded level registers its own listeners.
-		OnGameStart = null;
-		OnResume = null;
-		OnPause = null;
-		OnShowContinue = null;
-		OnResumeFromContinue = null;
-		OnGameEnd = null;
-	}
-
 	public void StartGame()
 	{
 		gameEnded = false;
