@@ -21,7 +21,7 @@ public class BaseVehicle : MonoBehaviour
 	public void SoundOn()
 	{
 		// Sound is unmuted only if the player's effects setting allows it.
-		engineSound.mute = SingletonBehaviour<GameManager>.instance.settings.muteFX;
+		engineSound.mute = GameManager.instance.settings.muteFX;
 		engineSound.Play();
 	}
 
@@ -37,9 +37,9 @@ public class BaseVehicle : MonoBehaviour
 				Stop();
 				// The transform is also set directly, so the vehicle is at the spawn point within
 				// this frame.
-				rigidbody.MovePosition(SingletonBehaviour<VehicleManager>.instance.spawnPoint.position);
-				transform.position = SingletonBehaviour<VehicleManager>.instance.spawnPoint.position;
-				transform.rotation = SingletonBehaviour<VehicleManager>.instance.spawnPoint.rotation;
+				rigidbody.MovePosition(VehicleManager.instance.spawnPoint.position);
+				transform.position = VehicleManager.instance.spawnPoint.position;
+				transform.rotation = VehicleManager.instance.spawnPoint.rotation;
 			}
 			respawnAfterContinue = false;
 		}

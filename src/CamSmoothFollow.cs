@@ -14,7 +14,7 @@ public class CamSmoothFollow : MonoBehaviour
 
 	void LateUpdate()
 	{
-		Transform target = SingletonBehaviour<VehicleManager>.instance.currentVehicle.transform;
+		Transform target = VehicleManager.instance.currentVehicle.transform;
 		if(autoRotate)
 		{
 			Vector3 heading = target.forward;
@@ -22,7 +22,7 @@ public class CamSmoothFollow : MonoBehaviour
 		}
 		else
 		{
-			wantedRotationAngle = SingletonBehaviour<TouchSteering>.instance.cameraRotation;
+			wantedRotationAngle = TouchSteering.instance.cameraRotation;
 		}
 
 		if(topCarCamera)

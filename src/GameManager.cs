@@ -87,7 +87,7 @@ public class GameManager : SingletonBehaviour<GameManager>
 
 	public void ResumeFromContinue()
 	{
-		BaseVehicle vehicle = SingletonBehaviour<VehicleManager>.instance.currentVehicle;
+		BaseVehicle vehicle = VehicleManager.instance.currentVehicle;
 		vehicle.RespawnAfterContinue();
 		vehicle.ResumeFromContinue();
 		Raise(OnResumeFromContinue);
@@ -102,7 +102,7 @@ public class GameManager : SingletonBehaviour<GameManager>
 		if(win)
 		{
 			int[] stars = levelStars[selectedCar];
-			stars[currentLevel] = Mathf.Max(stars[currentLevel], SingletonBehaviour<GUIController>.instance.timer.score);
+			stars[currentLevel] = Mathf.Max(stars[currentLevel], GUIController.instance.timer.score);
 		}
 		if(OnGameEnd != null)
 		{

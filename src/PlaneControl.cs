@@ -16,7 +16,7 @@ public class PlaneControl : BaseVehicle
 	{
 		// The inverse of TouchSteering.SetMotorPositionToPlane: motorValue -1..1 to min..max.
 		float middle = (minThrotle + maxThrotle) / 2.0f;
-		throtle = middle + SingletonBehaviour<TouchSteering>.instance.motorValue * (middle - minThrotle);
+		throtle = middle + TouchSteering.instance.motorValue * (middle - minThrotle);
 	}
 
 	void OnCollisionEnter(Collision collision)
@@ -27,7 +27,7 @@ public class PlaneControl : BaseVehicle
 			respawnPlace = respawn.respawnType;
 			respawnAfterContinue = true;
 			crashSound.Play();
-			SingletonBehaviour<GameManager>.instance.ShowContinue();
+			GameManager.instance.ShowContinue();
 		}
 	}
 }

@@ -33,7 +33,7 @@ public class Timer : SingletonBehaviour<Timer>
 		// level.
 		GameManager.OnGameStart += Reset;
 		GameManager.OnGameEnd += OnGameEnd;
-		SingletonBehaviour<GUIController>.instance.timer = this;
+		GUIController.instance.timer = this;
 		Reset();
 	}
 	void Start () 
@@ -51,7 +51,7 @@ public class Timer : SingletonBehaviour<Timer>
 	}
 	void Update () 
 	{
-		if(SingletonBehaviour<GameManager>.instance.gameEnded)
+		if(GameManager.instance.gameEnded)
 		{
 			return;
 		}
@@ -65,7 +65,7 @@ public class Timer : SingletonBehaviour<Timer>
 
 		// Recomputed each frame from the current level, so a level change during play takes effect
 		// at once.
-		targetTime = SingletonBehaviour<GameManager>.instance.targetTimes[SingletonBehaviour<GameManager>.instance.currentLevel] + _additionalTime;
+		targetTime = GameManager.instance.targetTimes[GameManager.instance.currentLevel] + _additionalTime;
 		// The thresholds are cumulative: with target 60 and offsets 45 and 90, stars go at 60, 105
 		// and 150 seconds.
 		if(guiTime >= targetTime)
@@ -95,7 +95,7 @@ public class Timer : SingletonBehaviour<Timer>
 		score = 3;
 
 		// Mode must be selected before game start, since the bonus time is read only here.
-		switch(SingletonBehaviour<GameManager>.instance.selectedMode)
+		switch(GameManager.instance.selectedMode)
 		{
 			case GameManager.GameModes.normal:
 				_additionalTime = 0f;

@@ -110,7 +110,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 	{
 		get
 		{
-			return SingletonBehaviour<GameManager>.instance.settings.wheelSteering;
+			return GameManager.instance.settings.wheelSteering;
 		}
 	}
 
@@ -118,7 +118,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 	{
 		get
 		{
-			return SingletonBehaviour<GameManager>.instance.settings.buttonSteering;
+			return GameManager.instance.settings.buttonSteering;
 		}
 	}
 
@@ -126,7 +126,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 	{
 		get
 		{
-			return SingletonBehaviour<GameManager>.instance.settings.tiltSteering;
+			return GameManager.instance.settings.tiltSteering;
 		}
 	}
 
@@ -134,7 +134,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 	{
 		get
 		{
-			return SingletonBehaviour<GameManager>.instance.settings.rightHanded;
+			return GameManager.instance.settings.rightHanded;
 		}
 	}
 
@@ -181,7 +181,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 			ToggleJoystickAcive(false);
 		}
 
-		if(SingletonBehaviour<VehicleManager>.instance.vehicleType == VehicleManager.VehicleTypes.planes) 
+		if(VehicleManager.instance.vehicleType == VehicleManager.VehicleTypes.planes) 
 		{
 			GameObject planeClocksGO = Instantiate(planeClocksPrefab) as GameObject;
 			planeClocksGO.transform.parent = guiContainer;
@@ -236,9 +236,9 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 	/// </summary>
 	IEnumerator GuiCameraFix()
 	{
-		SingletonBehaviour<TouchSteering>.instance.guiCamera.gameObject.SetActive(false);
+		TouchSteering.instance.guiCamera.gameObject.SetActive(false);
 		yield return new WaitForSeconds(0.1f);
-		SingletonBehaviour<TouchSteering>.instance.guiCamera.gameObject.SetActive(true);
+		TouchSteering.instance.guiCamera.gameObject.SetActive(true);
 	}
 
 	void Start()
@@ -312,7 +312,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 		{
 			return;
 		}
-		if(SingletonBehaviour<GameManager>.instance.settings.rightHanded)
+		if(GameManager.instance.settings.rightHanded)
 		{
 			motorHudElement.AlignPosition = HudElementController.BorderPart.RightBottom;
  			motorHudElement.ScreenPositionOffset.x= -Mathf.Abs(motorOffset.x);
@@ -405,7 +405,7 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 		gasValue = 0;
 		breakValue = 0;
 		
-		if(SingletonBehaviour<VehicleManager>.instance.vehicleType == VehicleManager.VehicleTypes.planes) 
+		if(VehicleManager.instance.vehicleType == VehicleManager.VehicleTypes.planes) 
 		{
 			UpdateClocks();
 		}
@@ -588,9 +588,9 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 	{
 		// Skipped when play mode stops or the GameManager is gone, so teardown does not touch
 		// destroyed HUD objects.
-		if(Application.isPlaying && SingletonBehaviour<GameManager>.instance != null) 
+		if(Application.isPlaying && GameManager.instance != null) 
 		{
-			if(SingletonBehaviour<VehicleManager>.instance.vehicleType == VehicleManager.VehicleTypes.planes)
+			if(VehicleManager.instance.vehicleType == VehicleManager.VehicleTypes.planes)
 			{
 				planeClocksHudElement.gameObject.SetActive(false);
 			}
@@ -614,12 +614,12 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 
 	void UpdateClocks()
 	{
-		if(SingletonBehaviour<VehicleManager>.instance.vehicleType == VehicleManager.VehicleTypes.planes) 
+		if(VehicleManager.instance.vehicleType == VehicleManager.VehicleTypes.planes) 
 		{
-			PlaneControl pc = SingletonBehaviour<VehicleManager>.instance.currentVehicle.GetComponent<PlaneControl>();
+			PlaneControl pc = VehicleManager.instance.currentVehicle.GetComponent<PlaneControl>();
 			if(pc != null) 
 			{
-				float angle = Vector3.Angle(SingletonBehaviour<VehicleManager>.instance.currentVehicle.transform.right, Vector3.up);
+				float angle = Vector3.Angle(VehicleManager.instance.currentVehicle.transform.right, Vector3.up);
 				// Angle between the plane's right axis and world up is 90 when level, giving a
 				// gyroscope tilt of 90.
 				gyroscopeMeter.localRotation = Quaternion.Euler(180 - angle, 90, 90);
@@ -638,9 +638,9 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 	void OnEnable()
 	{
 		// Waits for GameManager setup so HUD objects are not reactivated before they exist.
-		if(SingletonBehaviour<GameManager>.instance != null && SingletonBehaviour<GameManager>.instance.everythingSet)
+		if(GameManager.instance != null && GameManager.instance.everythingSet)
 		{
-			if(SingletonBehaviour<VehicleManager>.instance.vehicleType == VehicleManager.VehicleTypes.planes)
+			if(VehicleManager.instance.vehicleType == VehicleManager.VehicleTypes.planes)
 			{
 				planeClocksHudElement.gameObject.SetActive(true);
 			}
@@ -653,12 +653,12 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 
 	public void SetMotorPositionToPlane()
 	{
-		if(SingletonBehaviour<VehicleManager>.instance.currentVehicle == null)
+		if(VehicleManager.instance.currentVehicle == null)
 		{
 			return;
 		}
 
-		PlaneControl pc = SingletonBehaviour<VehicleManager>.instance.currentVehicle.GetComponent<PlaneControl>();
+		PlaneControl pc = VehicleManager.instance.currentVehicle.GetComponent<PlaneControl>();
 		if(pc != null) 
 		{
 			// Maps throttle linearly to -1..1: with min 0 and max 10, throttle 5 gives 0 and
