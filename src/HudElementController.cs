@@ -133,11 +133,11 @@ public class HudElementController : MonoBehaviour
 			{
 				// WidthScale 0.5 moves the element half the parent's rendered width along its
 				// right axis.
-				newPosition += ParentObject.transform.right * size_x * WidthScale;
+				newPosition += ParentObject.right * size_x * WidthScale;
 			}
 			if(IsHeightRelative) 
 			{
-				newPosition += ParentObject.transform.up * size_y * HeightScale;
+				newPosition += ParentObject.up * size_y * HeightScale;
 			}		
 		}
 		return newPosition + transform.localToWorldMatrix.MultiplyVector(ObjectRelativeOffset);

@@ -160,8 +160,8 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 		joystickGO = Instantiate(joystickPrefab) as GameObject;
 		joystickGO.transform.parent = guiContainer;
 
-		joystickCenterHudElement = (joystickGO.transform.Find("JoystickCenter")).GetComponent<HudElementController>();
-		joystickFingerHudElement = (joystickGO.transform.Find("JoystickFinger")).GetComponent<HudElementController>();
+		joystickCenterHudElement = joystickGO.transform.Find("JoystickCenter").GetComponent<HudElementController>();
+		joystickFingerHudElement = joystickGO.transform.Find("JoystickFinger").GetComponent<HudElementController>();
 		joystickCenterHudElement.guiCamera = guiCamera;
 		joystickFingerHudElement.guiCamera = guiCamera;
 
@@ -173,8 +173,8 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 		// touch starts.
 		if(statickJoystick) 
 		{
-			joystickCenterOffset = (Vector2)joystickCenterHudElement.ScreenPositionOffset;
-			joystickFingerOffset = (Vector2)joystickFingerHudElement.ScreenPositionOffset;
+			joystickCenterOffset = joystickCenterHudElement.ScreenPositionOffset;
+			joystickFingerOffset = joystickFingerHudElement.ScreenPositionOffset;
 		}
 		else
 		{
@@ -191,13 +191,13 @@ public class TouchSteering : SingletonBehaviour<TouchSteering>
 			planeClocksHudElement.UpdateElement();
 
 			// meters
-			gyroscopeMeter = planeClocksGO.transform.Find("GyroscopeBackground").transform;
-			fuelMeter = planeClocksGO.transform.Find("FuelArrow").transform;
-			speedMeter = planeClocksGO.transform.Find("SpeedArrow").transform;
+			gyroscopeMeter = planeClocksGO.transform.Find("GyroscopeBackground");
+			fuelMeter = planeClocksGO.transform.Find("FuelArrow");
+			speedMeter = planeClocksGO.transform.Find("SpeedArrow");
 		}
 
 		// Only the magnitude of this offset is used later; its sign is set from handedness.
-		motorOffset = (Vector2)motorHudElement.ScreenPositionOffset;
+		motorOffset = motorHudElement.ScreenPositionOffset;
 
 		// Game start both enables and resets, while resume only enables, so input state survives a
 		// pause.
